@@ -38,7 +38,7 @@ namespace EVDANO.Hsp{
         public static HSPLaunchingZoneType LaunchingZone { get; set; }
 
         /// Sets the mode for log output.
-        public static LogLevelType LogLevel { get; set; }
+        public static LogLevelType LogLevel { get { return HSPLog.LogLevel; } set { HSPLog.LogLevel = value; } }
 
         /// Sets whether to use the default version check UI (default value: "false")
         public static bool UseUiForVersionCheck { get; set; }
