@@ -1,11 +1,14 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace EVDANO.Hsp
 {
     /// <summary>
-    /// Keeps the callbacks of native requests under the handles that are passed to the native side.
+    /// Keeps the callbacks of native requests under the handles that are passed to the native side,
+    /// and delivers the replies. Put it on the object named in HSPUnityPlugin.ObjectName; the native
+    /// side reaches it with UnitySendMessage(ObjectName, "OnCallback", data).
     /// </summary>
-    public class HSPCallbackHandler
+    public class HSPCallbackHandler : MonoBehaviour
     {
         private static Dictionary<int, object> _callbacks = new Dictionary<int, object>();
         private static int _lastHandle = 0;
@@ -18,6 +21,83 @@ namespace EVDANO.Hsp
             _lastHandle++;
             _callbacks[_lastHandle] = callback;
             return _lastHandle;
+        }
+
+        /// <summary>
+        /// Reads a reply written with Util.StringBuilder: handle, result code, result detail, then
+        /// the values of that reply. It calls the callback kept under the handle, forgets it, and
+        /// releases the native object.
+        /// </summary>
+        public void OnCallback(string data)
+        {
+            string source = Util.GetSystemString(data);
+            int handle = Util.StringBuilder.GetIntValue(ref source);
+            HSPResult result = new HSPResult(Util.StringBuilder.GetIntValue(ref source), Util.StringBuilder.GetStringValue(ref source));
+            object callback = _callbacks[handle];
+            _callbacks.Remove(handle);
+
+            if (callback is HSPTwitter.HSPTwitterLoginCB)
+            {
+                ((HSPTwitter.HSPTwitterLoginCB)callback).OnLogin(result);
+            }
+            else if (callback is HSPTwitter.HSPTwitterLogoutCB)
+            {
+                ((HSPTwitter.HSPTwitterLogoutCB)callback).OnLogout(result);
+            }
+            else if (callback is HSPTwitter.HSPTwitterVerifyAuthenticationCB)
+            {
+                ((HSPTwitter.HSPTwitterVerifyAuthenticationCB)callback).OnAuthenticationVerify(result);
+            }
+            else if (callback is HSPTwitter.HSPTwitterFeedCB)
+            {
+                ((HSPTwitter.HSPTwitterFeedCB)callback).OnFeed(result);
+            }
+            else if (callback is HSPTwitter.HSPTwitterFeedScreenShotCB)
+            {
+                ((HSPTwitter.HSPTwitterFeedScreenShotCB)callback).OnFeed(result);
+            }
+            else if (callback is HSPTwitter.HSPTwitterFeedByUICB)
+            {
+                ((HSPTwitter.HSPTwitterFeedByUICB)callback).OnFeed(result);
+            }
+            else if (callback is HSPTwitter.HSPTwitterFeedScreenShotByUICB)
+            {
+                ((HSPTwitter.HSPTwitterFeedScreenShotByUICB)callback).OnFeed(result);
+            }
+            else if (callback is HSPTwitter.HSPTwitterRequestUserNameCB)
+            {
+                ((HSPTwitter.HSPTwitterRequestUserNameCB)callback).OnUserNameReceive(Util.StringBuilder.GetStringValue(ref source), result);
+            }
+            else if (callback is HSPTwitter.HSPTwitterRequestFriendListCB)
+            {
+                List<long> friendIds = new List<long>();
+                int count = Util.StringBuilder.GetIntValue(ref source);
+                for (int i = 0; i < count; i++)
+                {
+                    friendIds.Add(Util.StringBuilder.GetLongValue(ref source));
+                }
+                ((HSPTwitter.HSPTwitterRequestFriendListCB)callback).OnFriendListReceive(friendIds, result);
+            }
+            else if (callback is HSPTwitter.HSPTwitterRequestFriendInfosCB)
+            {
+                List<long> idArray = new List<long>();
+                List<string> nameArray = new List<string>();
+                List<string> imageUrlArray = new List<string>();
+                int count = Util.StringBuilder.GetIntValue(ref source);
+                for (int i = 0; i < count; i++)
+                {
+                    idArray.Add(Util.StringBuilder.GetLongValue(ref source));
+                    nameArray.Add(Util.StringBuilder.GetStringValue(ref source));
+                    imageUrlArray.Add(Util.StringBuilder.GetStringValue(ref source));
+                }
+                ((HSPTwitter.HSPTwitterRequestFriendInfosCB)callback).OnFriendInfosReceive(idArray, nameArray, imageUrlArray, result);
+            }
+            else if (callback is HSPWebClient.HSPWebClientCB)
+            {
+                ((HSPWebClient.HSPWebClientCB)callback).OnResult(Util.StringBuilder.GetStringValue(ref source), result);
+            }
+
+            NativePluginManager.ReleaseObject(handle);
         }
     }
 }
