@@ -188,7 +188,7 @@ public class KPPluginController : MonoBehaviour {
 
 
 	/*Android のみ*/
-	public static void KPProductPurchase    (string productID, string memberID, string gsRequestString) {  }
+	public static void KPProductPurchase    (string productID, string memberID, string gsRequestString) { KPProductPurchase(productID, memberID, string.Empty, gsRequestString); }
 
 
 	//Android play license-key setting
