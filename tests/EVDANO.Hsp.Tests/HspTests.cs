@@ -9,33 +9,34 @@ namespace EVDANO.Hsp.Tests
         const string Twitter = "com.evlerel.hsp.unity.HspUnityTwitter";
 
         /// <summary>
-        /// What a callback got: the method, its values and the result.
+        /// A game's callback object for every request, as one game script may be: it keeps the
+        /// method that got the last reply, its values and the result.
         /// </summary>
-        class Got
+        class Got : HSPWebClient.HSPWebClientCB, HSPTwitter.HSPTwitterLoginCB, HSPTwitter.HSPTwitterLogoutCB,
+            HSPTwitter.HSPTwitterVerifyAuthenticationCB, HSPTwitter.HSPTwitterFeedCB, HSPTwitter.HSPTwitterFeedScreenShotCB,
+            HSPTwitter.HSPTwitterFeedByUICB, HSPTwitter.HSPTwitterFeedScreenShotByUICB, HSPTwitter.HSPTwitterRequestUserNameCB,
+            HSPTwitter.HSPTwitterRequestFriendListCB, HSPTwitter.HSPTwitterRequestFriendInfosCB
         {
             public string Method;
             public object[] Values;
             public HSPResult Result;
 
-            protected void Take(string method, HSPResult result, params object[] values)
+            void Take(string method, HSPResult result, params object[] values)
             {
                 Method = method;
                 Result = result;
                 Values = values;
             }
-        }
 
-        class WebClientCB : Got, HSPWebClient.HSPWebClientCB { public void OnResult(string javaScript, HSPResult result) { Take("OnResult", result, javaScript); } }
-        class LoginCB : Got, HSPTwitter.HSPTwitterLoginCB { public void OnLogin(HSPResult result) { Take("OnLogin", result); } }
-        class LogoutCB : Got, HSPTwitter.HSPTwitterLogoutCB { public void OnLogout(HSPResult result) { Take("OnLogout", result); } }
-        class VerifyCB : Got, HSPTwitter.HSPTwitterVerifyAuthenticationCB { public void OnAuthenticationVerify(HSPResult result) { Take("OnAuthenticationVerify", result); } }
-        class FeedCB : Got, HSPTwitter.HSPTwitterFeedCB { public void OnFeed(HSPResult result) { Take("OnFeed", result); } }
-        class ScreenShotCB : Got, HSPTwitter.HSPTwitterFeedScreenShotCB { public void OnFeed(HSPResult result) { Take("OnFeed", result); } }
-        class FeedByUICB : Got, HSPTwitter.HSPTwitterFeedByUICB { public void OnFeed(HSPResult result) { Take("OnFeed", result); } }
-        class ScreenShotByUICB : Got, HSPTwitter.HSPTwitterFeedScreenShotByUICB { public void OnFeed(HSPResult result) { Take("OnFeed", result); } }
-        class UserNameCB : Got, HSPTwitter.HSPTwitterRequestUserNameCB { public void OnUserNameReceive(string name, HSPResult result) { Take("OnUserNameReceive", result, name); } }
-        class FriendListCB : Got, HSPTwitter.HSPTwitterRequestFriendListCB { public void OnFriendListReceive(List<long> friendIds, HSPResult result) { Take("OnFriendListReceive", result, friendIds); } }
-        class FriendInfosCB : Got, HSPTwitter.HSPTwitterRequestFriendInfosCB { public void OnFriendInfosReceive(List<long> idArray, List<string> nameArray, List<string> imageUrlArray, HSPResult result) { Take("OnFriendInfosReceive", result, idArray, nameArray, imageUrlArray); } }
+            public void OnResult(string javaScript, HSPResult result) { Take("OnResult", result, javaScript); }
+            public void OnLogin(HSPResult result) { Take("OnLogin", result); }
+            public void OnLogout(HSPResult result) { Take("OnLogout", result); }
+            public void OnAuthenticationVerify(HSPResult result) { Take("OnAuthenticationVerify", result); }
+            public void OnFeed(HSPResult result) { Take("OnFeed", result); }
+            public void OnUserNameReceive(string name, HSPResult result) { Take("OnUserNameReceive", result, name); }
+            public void OnFriendListReceive(List<long> friendIds, HSPResult result) { Take("OnFriendListReceive", result, friendIds); }
+            public void OnFriendInfosReceive(List<long> idArray, List<string> nameArray, List<string> imageUrlArray, HSPResult result) { Take("OnFriendInfosReceive", result, idArray, nameArray, imageUrlArray); }
+        }
 
         /// <summary>
         /// Checks the call that reached the Android side, replies success to its handle and
@@ -71,7 +72,7 @@ namespace EVDANO.Hsp.Tests
         public void ProcessRepliesToOnResult()
         {
             AndroidSide.Play();
-            WebClientCB callback = new WebClientCB();
+            Got callback = new Got();
             HSPWebClient.Process("http://localhost/page", callback);
 
             Answered(callback, Util, "hspProcessWebClient", new object[] { "http://localhost/page" }, "OnResult", "alert(1)");
@@ -82,15 +83,15 @@ namespace EVDANO.Hsp.Tests
         public void TwitterSessionRepliesReachTheirCallbacks()
         {
             AndroidSide.Play();
-            LoginCB login = new LoginCB();
+            Got login = new Got();
             HSPTwitter.Login(true, login);
             Answered(login, Twitter, "hspTwitterLogin", new object[] { true }, "OnLogin");
 
-            LogoutCB logout = new LogoutCB();
+            Got logout = new Got();
             HSPTwitter.Logout(logout);
             Answered(logout, Twitter, "hspTwitterLogout", new object[0], "OnLogout");
 
-            VerifyCB verify = new VerifyCB();
+            Got verify = new Got();
             HSPTwitter.VerifyAuthentication(verify);
             Answered(verify, Twitter, "hspTwitterVerifyAuthentication", new object[0], "OnAuthenticationVerify");
         }
@@ -99,19 +100,19 @@ namespace EVDANO.Hsp.Tests
         public void PostsReachTheAndroidSideAndRepliesReachOnFeed()
         {
             AndroidSide.Play();
-            FeedCB feed = new FeedCB();
+            Got feed = new Got();
             HSPTwitter.Feed(true, "hello", feed);
             Answered(feed, Twitter, "hspTwitterFeed", new object[] { true, "hello" }, "OnFeed");
 
-            FeedByUICB feedByUI = new FeedByUICB();
+            Got feedByUI = new Got();
             HSPTwitter.FeedByUI(false, "hello", feedByUI);
             Answered(feedByUI, Twitter, "hspTwitterFeedByUI", new object[] { false, "hello" }, "OnFeed");
 
-            ScreenShotCB image = new ScreenShotCB();
+            Got image = new Got();
             HSPTwitter.FeedImage(true, "look", "/sdcard/a.png", image);
             Answered(image, Twitter, "hspTwitterFeedImagePath", new object[] { true, "look", "/sdcard/a.png" }, "OnFeed");
 
-            ScreenShotByUICB imageByUI = new ScreenShotByUICB();
+            Got imageByUI = new Got();
             HSPTwitter.FeedImageByUI(true, "look", "/sdcard/a.png", imageByUI);
             Answered(imageByUI, Twitter, "hspTwitterFeedImagePathByUI", new object[] { true, "look", "/sdcard/a.png" }, "OnFeed");
         }
@@ -120,12 +121,12 @@ namespace EVDANO.Hsp.Tests
         public void AScreenShotIsCapturedBeforeItIsPosted()
         {
             AndroidSide.Play(call => { System.Console.WriteLine("posted"); return null; });
-            ScreenShotCB screenShot = new ScreenShotCB();
+            Got screenShot = new Got();
             string output = Engine.Output(() => HSPTwitter.FeedScreenShot(true, "me", screenShot));
             Assert.InRange(output.IndexOf("twitterScreenShot.png"), 0, output.IndexOf("posted"));
             Answered(screenShot, Twitter, "hspTwitterFeedScreenShot", new object[] { true, "me" }, "OnFeed");
 
-            ScreenShotByUICB screenShotByUI = new ScreenShotByUICB();
+            Got screenShotByUI = new Got();
             output = Engine.Output(() => HSPTwitter.FeedScreenShotByUI(false, "me", screenShotByUI));
             Assert.InRange(output.IndexOf("twitterScreenShot.png"), 0, output.IndexOf("posted"));
             Answered(screenShotByUI, Twitter, "hspTwitterFeedScreenShotByUI", new object[] { false, "me" }, "OnFeed");
@@ -135,17 +136,17 @@ namespace EVDANO.Hsp.Tests
         public void UserNameFriendListAndFriendInfosComeBack()
         {
             AndroidSide.Play();
-            UserNameCB userName = new UserNameCB();
+            Got userName = new Got();
             HSPTwitter.RequestUserName("id1", userName);
             Answered(userName, Twitter, "hspLoadTwitterUserName", new object[] { "id1" }, "OnUserNameReceive", "alice");
             Assert.Equal(new object[] { "alice" }, userName.Values);
 
-            FriendListCB friendList = new FriendListCB();
+            Got friendList = new Got();
             HSPTwitter.RequestFriendList("id1", friendList);
             Answered(friendList, Twitter, "hspLoadTwitterFriendList", new object[] { "id1" }, "OnFriendListReceive", 2, 11L, 12L);
             Assert.Equal(new List<long> { 11, 12 }, friendList.Values[0]);
 
-            FriendInfosCB friendInfos = new FriendInfosCB();
+            Got friendInfos = new Got();
             HSPTwitter.RequestFriendInfos(new List<long> { 11, 12 }, friendInfos);
             Answered(friendInfos, Twitter, "hspLoadTwitterFriendInfos", new object[] { new long[] { 11, 12 }, 2 }, "OnFriendInfosReceive",
                 2, 11L, "bob", "http://localhost/b.png", 12L, "carol", "http://localhost/c.png");
@@ -156,7 +157,7 @@ namespace EVDANO.Hsp.Tests
         public void AFailedReplyReachesTheCallbackAndTheNativeObjectIsReleased()
         {
             AndroidSide.Play();
-            LoginCB login = new LoginCB();
+            Got login = new Got();
             HSPTwitter.Login(false, login);
             int handle = AndroidSide.Last.Handle;
 

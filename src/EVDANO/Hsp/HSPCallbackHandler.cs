@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,16 +11,17 @@ namespace EVDANO.Hsp
     /// </summary>
     public class HSPCallbackHandler : MonoBehaviour
     {
-        private static Dictionary<int, object> _callbacks = new Dictionary<int, object>();
+        private static Dictionary<int, KeyValuePair<Type, object>> _callbacks = new Dictionary<int, KeyValuePair<Type, object>>();
         private static int _lastHandle = 0;
 
         /// <summary>
-        /// Keeps the callback and returns the new handle that its reply carries.
+        /// Keeps the callback under the callback interface of its request, which a game's callback
+        /// object may implement beside others, and returns the new handle that its reply carries.
         /// </summary>
-        public static int RegisterCallback(object callback)
+        public static int RegisterCallback<T>(T callback)
         {
             _lastHandle++;
-            _callbacks[_lastHandle] = callback;
+            _callbacks[_lastHandle] = new KeyValuePair<Type, object>(typeof(T), callback);
             return _lastHandle;
         }
 
@@ -33,42 +35,43 @@ namespace EVDANO.Hsp
             string source = Util.GetSystemString(data);
             int handle = Util.StringBuilder.GetIntValue(ref source);
             HSPResult result = new HSPResult(Util.StringBuilder.GetIntValue(ref source), Util.StringBuilder.GetStringValue(ref source));
-            object callback = _callbacks[handle];
+            Type type = _callbacks[handle].Key;
+            object callback = _callbacks[handle].Value;
             _callbacks.Remove(handle);
 
-            if (callback is HSPTwitter.HSPTwitterLoginCB)
+            if (type == typeof(HSPTwitter.HSPTwitterLoginCB))
             {
                 ((HSPTwitter.HSPTwitterLoginCB)callback).OnLogin(result);
             }
-            else if (callback is HSPTwitter.HSPTwitterLogoutCB)
+            else if (type == typeof(HSPTwitter.HSPTwitterLogoutCB))
             {
                 ((HSPTwitter.HSPTwitterLogoutCB)callback).OnLogout(result);
             }
-            else if (callback is HSPTwitter.HSPTwitterVerifyAuthenticationCB)
+            else if (type == typeof(HSPTwitter.HSPTwitterVerifyAuthenticationCB))
             {
                 ((HSPTwitter.HSPTwitterVerifyAuthenticationCB)callback).OnAuthenticationVerify(result);
             }
-            else if (callback is HSPTwitter.HSPTwitterFeedCB)
+            else if (type == typeof(HSPTwitter.HSPTwitterFeedCB))
             {
                 ((HSPTwitter.HSPTwitterFeedCB)callback).OnFeed(result);
             }
-            else if (callback is HSPTwitter.HSPTwitterFeedScreenShotCB)
+            else if (type == typeof(HSPTwitter.HSPTwitterFeedScreenShotCB))
             {
                 ((HSPTwitter.HSPTwitterFeedScreenShotCB)callback).OnFeed(result);
             }
-            else if (callback is HSPTwitter.HSPTwitterFeedByUICB)
+            else if (type == typeof(HSPTwitter.HSPTwitterFeedByUICB))
             {
                 ((HSPTwitter.HSPTwitterFeedByUICB)callback).OnFeed(result);
             }
-            else if (callback is HSPTwitter.HSPTwitterFeedScreenShotByUICB)
+            else if (type == typeof(HSPTwitter.HSPTwitterFeedScreenShotByUICB))
             {
                 ((HSPTwitter.HSPTwitterFeedScreenShotByUICB)callback).OnFeed(result);
             }
-            else if (callback is HSPTwitter.HSPTwitterRequestUserNameCB)
+            else if (type == typeof(HSPTwitter.HSPTwitterRequestUserNameCB))
             {
                 ((HSPTwitter.HSPTwitterRequestUserNameCB)callback).OnUserNameReceive(Util.StringBuilder.GetStringValue(ref source), result);
             }
-            else if (callback is HSPTwitter.HSPTwitterRequestFriendListCB)
+            else if (type == typeof(HSPTwitter.HSPTwitterRequestFriendListCB))
             {
                 List<long> friendIds = new List<long>();
                 int count = Util.StringBuilder.GetIntValue(ref source);
@@ -78,7 +81,7 @@ namespace EVDANO.Hsp
                 }
                 ((HSPTwitter.HSPTwitterRequestFriendListCB)callback).OnFriendListReceive(friendIds, result);
             }
-            else if (callback is HSPTwitter.HSPTwitterRequestFriendInfosCB)
+            else if (type == typeof(HSPTwitter.HSPTwitterRequestFriendInfosCB))
             {
                 List<long> idArray = new List<long>();
                 List<string> nameArray = new List<string>();
@@ -92,7 +95,7 @@ namespace EVDANO.Hsp
                 }
                 ((HSPTwitter.HSPTwitterRequestFriendInfosCB)callback).OnFriendInfosReceive(idArray, nameArray, imageUrlArray, result);
             }
-            else if (callback is HSPWebClient.HSPWebClientCB)
+            else if (type == typeof(HSPWebClient.HSPWebClientCB))
             {
                 ((HSPWebClient.HSPWebClientCB)callback).OnResult(Util.StringBuilder.GetStringValue(ref source), result);
             }
