@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Xunit;
 
 namespace EVDANO.Hsp.Tests
 {
@@ -37,6 +38,16 @@ namespace EVDANO.Hsp.Tests
                 Calls.Add(call);
                 return answer == null ? null : answer(call);
             };
+        }
+
+        /// <summary>
+        /// Checks the class, method and arguments of the last call.
+        /// </summary>
+        public static void Reached(string className, string method, params object[] args)
+        {
+            Assert.Equal(className, Last.ClassName);
+            Assert.Equal(method, Last.Method);
+            Assert.Equal(args, Last.Args);
         }
 
         /// <summary>

@@ -45,17 +45,10 @@ namespace EVDANO.Hsp.Tests
         static void Answered(Got callback, string className, string method, object[] args, string callbackMethod, params object[] values)
         {
             int handle = AndroidSide.Last.Handle;
-            Reached(className, method, [.. args, handle]);
+            AndroidSide.Reached(className, method, [.. args, handle]);
             AndroidSide.Reply(handle, 0, "ok", values);
             Assert.Equal(callbackMethod, callback.Method);
             Assert.True(callback.Result.IsSuccess());
-        }
-
-        static void Reached(string className, string method, params object[] args)
-        {
-            Assert.Equal(className, AndroidSide.Last.ClassName);
-            Assert.Equal(method, AndroidSide.Last.Method);
-            Assert.Equal(args, AndroidSide.Last.Args);
         }
 
         [Fact]
@@ -65,7 +58,7 @@ namespace EVDANO.Hsp.Tests
 
             Assert.True(HSPWebClient.IsSupportedURI("tel:123"));
             Assert.False(HSPWebClient.IsSupportedURI("unknown:x"));
-            Reached(Util, "hspIsSupportedUri", "unknown:x");
+            AndroidSide.Reached(Util, "hspIsSupportedUri", "unknown:x");
         }
 
         [Fact]
@@ -166,7 +159,7 @@ namespace EVDANO.Hsp.Tests
             Assert.False(login.Result.IsSuccess());
             Assert.Equal(3, login.Result.Code);
             Assert.Equal("denied", login.Result.Detail);
-            Reached("com.evlerel.hsp.unity.HspUnityActivity", "hspReleaseObject", handle);
+            AndroidSide.Reached("com.evlerel.hsp.unity.HspUnityActivity", "hspReleaseObject", handle);
         }
     }
 }

@@ -72,9 +72,7 @@ namespace EVDANO.Hsp.Tests
 
         static void Reached(string method, params object[] args)
         {
-            Assert.Equal(Proxy, AndroidSide.Last.ClassName);
-            Assert.Equal(method, AndroidSide.Last.Method);
-            Assert.Equal(args, AndroidSide.Last.Args);
+            AndroidSide.Reached(Proxy, method, args);
         }
 
         [Fact]
