@@ -35,8 +35,9 @@ namespace EVDANO.Hsp
             string source = Util.GetSystemString(data);
             int handle = Util.StringBuilder.GetIntValue(ref source);
             HSPResult result = new HSPResult(Util.StringBuilder.GetIntValue(ref source), Util.StringBuilder.GetStringValue(ref source));
-            Type type = _callbacks[handle].Key;
-            object callback = _callbacks[handle].Value;
+            KeyValuePair<Type, object> registered = _callbacks[handle];
+            Type type = registered.Key;
+            object callback = registered.Value;
             _callbacks.Remove(handle);
 
             if (type == typeof(HSPTwitter.HSPTwitterLoginCB))
