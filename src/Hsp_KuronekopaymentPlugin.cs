@@ -62,8 +62,7 @@ public class KPPlugin
 				// Awake on the found controller sets _controller through the setter, so the return
 				// below sees it; with no controller in the scene the cast yields null and Awake
 				// throws.
-				KPPluginController kPPluginController = (KPPluginController)UnityEngine.Object.FindObjectOfType(typeof(KPPluginController));
-				kPPluginController.Awake();
+				((KPPluginController)UnityEngine.Object.FindObjectOfType(typeof(KPPluginController))).Awake();
 			}
 
 
@@ -222,9 +221,6 @@ public class KPPluginController : MonoBehaviour {
 	//@callback 			: KPCallback instance.
 	public void Initialize(KPPlugin.KPBuildEnv buildEnv, string gameID, KPPlugin.KPPlatformID platformID, string platformVersion, bool isShowDefaultIndicatorAlert, KPPlugin.KPCallback callback)
 	{
-		int buildEnvVal = (int)buildEnv;
-		int platformIDVal = (int)platformID;
-
 		SetAndroidProxyClass();
 
 		// Returns early without storing the callback, so no purchase callbacks reach the game
@@ -236,7 +232,7 @@ public class KPPluginController : MonoBehaviour {
 
 		// The object name is passed so the native side can reach this object through SendMessage
 		// by the KP_ method names below.
-		KPStartup(buildEnvVal, gameID, platformIDVal, platformVersion, isShowDefaultIndicatorAlert, gameObject.name);
+		KPStartup((int)buildEnv, gameID, (int)platformID, platformVersion, isShowDefaultIndicatorAlert, gameObject.name);
 
 		_kPPlugin.callback = callback;
 	}
